@@ -67,12 +67,13 @@ public class TranslateManager : MonoSingleton<TranslateManager>
             }
             return;
         }
+        comPlit = false;
         coroutine = StartCoroutine(Load(Application.streamingAssetsPath + "/" + fileName));
     }
 
     IEnumerator Load(string path)
     {
-        WWW www = new WWW(path);
+        using WWW www = new WWW(path);
         yield return new WaitUntil(() => www.isDone);
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -82,6 +83,7 @@ public class TranslateManager : MonoSingleton<TranslateManager>
             yield break;
         }
         Debug.Log("加载成功"+ www.text);
+        coroutine = null;
         TranslateConfig translate = JsonUtility.FromJson<TranslateConfig>(www.text);
         foreach (var item in translate.translates)
         {
@@ -99,7 +101,6 @@ public class TranslateManager : MonoSingleton<TranslateManager>
         {
             comPlit = true;
         }
-        coroutine = null;
     }
 
 

@@ -77,7 +77,7 @@ public class WaitUntil
     public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
 }
 
-public class WWW
+public class WWW : IDisposable
 {
     public readonly string text;
     public readonly string error;
@@ -94,6 +94,8 @@ public class WWW
             error = exception.Message;
         }
     }
+
+    public void Dispose() { }
 }
 
 public static class JsonUtility
