@@ -84,8 +84,8 @@ public class TranslateManager : MonoSingleton<TranslateManager>
         }
         Debug.Log("加载成功"+ www.text);
         coroutine = null;
-        TranslateConfig translate = JsonUtility.FromJson<TranslateConfig>(www.text);
-        foreach (var item in translate.translates)
+        TranslateConfig config = JsonUtility.FromJson<TranslateConfig>(www.text);
+        foreach (var item in config.translates)
         {
             // The first file loaded wins for a duplicate English key; later entries never
             // overwrite it.
@@ -110,12 +110,12 @@ public class TranslateManager : MonoSingleton<TranslateManager>
         //语言导出
         if (Input.GetKeyDown(KeyCode.W))
         {
-            TranslateConfig translates = new TranslateConfig()
+            TranslateConfig config = new TranslateConfig()
             {
-                translates = this.translates.ToArray()
+                translates = translates.ToArray()
             };
             // Overwrites Other.json on every W key press with all texts recorded so far.
-            File.WriteAllText(Application.persistentDataPath + "/Other.json", JsonUtility.ToJson(translates));
+            File.WriteAllText(Application.persistentDataPath + "/Other.json", JsonUtility.ToJson(config));
         }
 
 
